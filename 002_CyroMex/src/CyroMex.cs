@@ -237,9 +237,9 @@ namespace CyroMex
 
    public struct PelvoliaOcsDABC
    {
-      public double CoefficientA;
-      public double CoefficientB;
-      public double CoefficientC;
+      public double dA;
+      public double dB;
+      public double dC;
    };
 
 
@@ -252,37 +252,37 @@ namespace CyroMex
    };
 
 
-   public struct CenterRotationUvw
+   public struct PelvoliaOcsDCRUVW
    {
-      public Point3D Center;      /* Center */
-      public Point3D Orientation;
+      public PelvoliaOcsDXYZ Center;      /* Center */
+      public PelvoliaOcsDXYZ Orientation;
       public double U;
       public double V;
       public double W;
    };
 
 
-   public struct PositionVelocity
+   public struct PelvoliaOcsDPV
    {
-      public Point3D Position;           /* Position */
-      public Point3D Velocity;           /* Velocity */
+      public PelvoliaOcsDXYZ Position;           /* Position */
+      public PelvoliaOcsDXYZ Velocity;           /* Velocity */
    };
 
 
    public struct PelvoliaOcsDXY
    {
-      public double X;
-      public double Y;
+      public double dX;
+      public double dY;
    };
 
 
-   public struct LeastSquaresPoint
+   public struct PelvoliaOcsDXYLSQ
    {
-      public double CenterX;           /* Major 축 중심 */
-      public double CenterY;           /* Minor 축 중심 */
-      public double L;            /* Major 축의 길이 */
-      public double S;            /* Minor 축의 길이 */
-      public double Q;            /* 회전 각도 */
+      public double dXo;           /* Major 축 중심 */
+      public double dYo;           /* Minor 축 중심 */
+      public double dL;            /* Major 축의 길이 */
+      public double dS;            /* Minor 축의 길이 */
+      public double dQ;            /* 회전 각도 */
    };
 
 
@@ -294,15 +294,15 @@ namespace CyroMex
    };
 
 
-   public struct PointXyR
+   public struct PelvoliaOcsDXYR
    {
-      public double X;
-      public double Y;
-      public double R;
+      public double dX;
+      public double dY;
+      public double dR;
    };
 
 
-   public struct Point3D
+   public struct PelvoliaOcsDXYZ
    {
       public double X;
       public double Y;

@@ -1,0 +1,32 @@
+using System;
+using System.Windows.Forms;
+
+namespace RobustInspector
+{
+	static class Program
+	{
+		/// <summary>
+		/// アプリケーションのメイン エントリ ポイントです。
+		/// </summary>
+		[STAThread]
+		static void Main()
+		{
+			//ライセンスの読み込み
+			ClsLicense cLicense = new ClsLicense();
+			clsLoadSave_SecretData cLoadSave = new clsLoadSave_SecretData();
+			cLoadSave.fnLoad(ref cLicense);
+
+			if (!cLicense.bLicense)
+			{
+				MessageBox.Show("ライセンスが確認できません。", "エラー",
+					MessageBoxButtons.OK,
+					MessageBoxIcon.Error);
+				return;
+			}
+
+			Application.EnableVisualStyles();
+			Application.SetCompatibleTextRenderingDefault(false);
+			Application.Run(new FrmMain());
+		}
+	}
+}
