@@ -5,8 +5,10 @@
 // results are read and written here as double arrays in field order.
 //
 // Return codes are PelvoliaLibErrCode values. iCalcMode 0 is least squares; 1 is robust estimation:
-// iteratively reweighted least squares from the least-squares fit with Tukey's biweight, cut off
-// at dRobustCoef * sigma, sigma = 1.4826 * median absolute residual, re-estimated every round.
+// iteratively reweighted least squares with Tukey's biweight, cut off at dRobustCoef * sigma,
+// sigma = 1.4826 * median absolute residual, re-estimated every round. It starts from the fit with
+// the least median residual among the least-squares fit and fits of random minimal subsets, so
+// that an outlier which drags least squares far does not hold the start.
 //
 // Ellipse: centre, semi-axes L >= S, Q the major axis angle from +X in radians (-pi/2, pi/2].
 // Ellipsoid: Center, Orientation = long, middle and short radii, then in radians U = angle between
@@ -16,6 +18,7 @@
 #include <Eigen/Dense>
 #include <algorithm>
 #include <cmath>
+#include <random>
 #include <vector>
 
 using Eigen::MatrixXd;
@@ -57,6 +60,39 @@ static bool fnFlat(const VectorXd& eig, int k, const VectorXd& c, double wsum)
 	return eig(eig.size() - k) <= 1e-20 * (1.0 + c.squaredNorm()) * wsum;
 }
 
+static double fnMedian(const VectorXd& r)
+{
+	std::vector<double> v(r.size());
+	for (int i = 0; i < r.size(); ++i)
+	{
+		v[i] = std::abs(r(i));
+	}
+	std::nth_element(v.begin(), v.begin() + v.size() / 2, v.end());
+	return v[v.size() / 2];
+}
+
+static void fnRobustStart(const MatrixXd& P, int nMin, FitFn fit, ResidualFn residual, VectorXd& par)
+{
+	int n = (int)P.rows();
+	std::mt19937 rng(1);
+	double best = fnMedian(residual(P, par));
+	for (int t = 0; t < 500 && n > nMin; ++t)
+	{
+		VectorXd w = VectorXd::Zero(n), cand;
+		for (int c = 0; c < nMin; )
+		{
+			int i = (int)(rng() % n);
+			c += w(i) == 0 ? 1 : 0;
+			w(i) = 1;
+		}
+		if (fit(P, w, cand) == FUNC_OK && fnMedian(residual(P, cand)) < best)
+		{
+			best = fnMedian(residual(P, cand));
+			par = cand;
+		}
+	}
+}
+
 static int fnRun(int n, const double* pts, int d, int nMin, int iCalcMode, double dRobustCoef,
                  FitFn fit, ResidualFn residual, VectorXd& par)
 {
@@ -71,14 +107,13 @@ static int fnRun(int n, const double* pts, int d, int nMin, int iCalcMode, doubl
 	{
 		return rc;
 	}
+	fnRobustStart(P, nMin, fit, residual, par);
 	// Below this the residuals are exact zeros, and a point that fits counts as an inlier.
 	double eps = 1e-9 * (1.0 + P.cwiseAbs().maxCoeff());
 	for (int it = 0; it < 100; ++it)
 	{
 		VectorXd r = residual(P, par).cwiseAbs();
-		std::vector<double> v(r.data(), r.data() + n);
-		std::nth_element(v.begin(), v.begin() + n / 2, v.end());
-		double cut = std::max(dRobustCoef * 1.4826 * v[n / 2], eps);
+		double cut = std::max(dRobustCoef * 1.4826 * fnMedian(r), eps);
 		VectorXd wn(n);
 		for (int i = 0; i < n; ++i)
 		{
