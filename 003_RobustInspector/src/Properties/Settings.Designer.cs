@@ -22,27 +22,21 @@ namespace RobustInspector.Properties {
             }
         }
         
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("3")]
         public int Decimal {
             get {
                 return ((int)(this["Decimal"]));
             }
-            set {
-                this["Decimal"] = value;
-            }
         }
         
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("0")]
         public int CoodinateType {
             get {
                 return ((int)(this["CoodinateType"]));
-            }
-            set {
-                this["CoodinateType"] = value;
             }
         }
     }
