@@ -222,9 +222,9 @@ namespace RobustInspector
 		{
 			DataGridView dgv = (DataGridView)sender;
 
-			//検証する列が新規入力用行のものであるときは、何もしない
-			// または カレントセルが変更されていない
-			if (e.RowIndex == dgv.NewRowIndex || !dgv.IsCurrentCellDirty)
+			//検証する列が新規入力用行のもので未入力のときは、何もしない
+			// または カレントセルが編集されていない
+			if ((e.RowIndex == dgv.NewRowIndex && e.FormattedValue.ToString() == "") || !dgv.IsCurrentCellInEditMode)
 			{
 				return;
 			}
@@ -1009,10 +1009,9 @@ namespace RobustInspector
 			ch = (int)(h + 0.5);
 
 			// The transform centres drawing on the ellipse and turns it by dQ; it must be reset
-			// before anything else uses g. With CoodinateType 0 the Y flip is not applied to the
-			// rotation.
+			// before anything else uses g. With CoodinateType 0 Y is flipped, so the angle is too.
 			g.TranslateTransform(cx, cy);
-			g.RotateTransform((float)(tEllipse.dQ * 180 / Math.PI));
+			g.RotateTransform((float)((Properties.Settings.Default.CoodinateType == 0 ? -1 : 1) * tEllipse.dQ * 180 / Math.PI));
 
 			g.DrawEllipse(p, -cw, -ch, cw * 2 + 1, ch * 2 + 1);
 			// Axis lines run to twice each semi-axis past the centre.
@@ -1118,6 +1117,7 @@ namespace RobustInspector
             | System.Windows.Forms.AnchorStyles.Left)));
             this.dataGridView1.ClipboardCopyMode = System.Windows.Forms.DataGridViewClipboardCopyMode.EnableWithoutHeaderText;
             this.dataGridView1.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
+            this.dataGridView1.ContextMenuStrip = this.contextMenuStripOnOff;
             this.dataGridView1.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
             this.Column1,
             this.Column2,
