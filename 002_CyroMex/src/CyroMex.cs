@@ -110,8 +110,8 @@ namespace CyroMex
                      dTmpR = pPixel[nPos + 2] * (double)0.298912;
                      dTmpG = pPixel[nPos + 1] * (double)0.586611;
                      dTmpB = pPixel[nPos] * (double)0.114478;
-                     // The weights sum to 0.999999, so white 255,255,255 gives 254.99 and
-                     // truncates to 254; the sum never exceeds 255, so the cast cannot wrap.
+                     // The weights sum to 1.000001, so white 255,255,255 gives 255.0003 and
+                     // truncates to 255; the sum stays below 256, so the cast cannot wrap.
                      pPixel1[y * OutBmpData.Stride + x] = (byte)(dTmpR + dTmpG + dTmpB);
                   }
                }
