@@ -54,7 +54,7 @@ static MatrixXd fnScatter(const MatrixXd& P, const VectorXd& w, const VectorXd& 
 	return D.transpose() * w.asDiagonal() * D;
 }
 
-// True when the scatter has no spread in its k largest directions (eigenvalues ascending).
+// True when the k-th largest eigenvalue of a scatter (eigenvalues ascending) shows no spread.
 static bool fnFlat(const VectorXd& eig, int k, const VectorXd& c, double wsum)
 {
 	return eig(eig.size() - k) <= 1e-20 * (1.0 + c.squaredNorm()) * wsum;
@@ -370,6 +370,20 @@ static bool fnAxes(const MatrixXd& Qin, VectorXd& c, VectorXd& radii, MatrixXd& 
 	return true;
 }
 
+// Fits an ellipse (d = 2) or ellipsoid (d = 3) and gives its centre, radii and axes; failed is the
+// code returned when the fitted quadric is none.
+static int fnFitAxes(int n, const double* pts, int d, int nMin, int iCalcMode, double dRobustCoef, FitFn fit,
+                     int failed, VectorXd& c, VectorXd& radii, MatrixXd& axes)
+{
+	VectorXd par;
+	int rc = fnRun(n, pts, d, nMin, iCalcMode, dRobustCoef, fit, fnResQuadric, par);
+	if (rc == FUNC_OK && !fnAxes(fnQuadric(par), c, radii, axes))
+	{
+		rc = failed;
+	}
+	return rc;
+}
+
 // An angle of an undirected axis brought into (-pi/2, pi/2].
 static double fnAxisAngle(double q)
 {
@@ -384,17 +398,7 @@ static double fnAxisAngle(double q)
 	return q;
 }
 
-extern "C" int fnPelvoliaFitMean1dim(int n, const double* daPoint, int iCalcMode, double dRobustCoef, double* dpMean)
-{
-	VectorXd par;
-	int rc = fnRun(n, daPoint, 1, 1, iCalcMode, dRobustCoef, fnFitMean, fnResMean, par);
-	if (rc == FUNC_OK)
-	{
-		*dpMean = par(0);
-	}
-	return rc;
-}
-
+// Runs a fit and writes its parameters to out.
 static int fnFitTo(int n, const double* pts, int d, int nMin, int iCalcMode, double dRobustCoef,
                    FitFn fit, ResidualFn residual, double* out)
 {
@@ -405,6 +409,11 @@ static int fnFitTo(int n, const double* pts, int d, int nMin, int iCalcMode, dou
 		std::copy(par.data(), par.data() + par.size(), out);
 	}
 	return rc;
+}
+
+extern "C" int fnPelvoliaFitMean1dim(int n, const double* daPoint, int iCalcMode, double dRobustCoef, double* dpMean)
+{
+	return fnFitTo(n, daPoint, 1, 1, iCalcMode, dRobustCoef, fnFitMean, fnResMean, dpMean);
 }
 
 extern "C" int fnPelvoliaFitMean2dim(int n, const double* taPoint, int iCalcMode, double dRobustCoef, double* tpMean)
@@ -424,20 +433,15 @@ extern "C" int fnPelvoliaFitCircle(int n, const double* taPoint, int iCalcMode, 
 
 extern "C" int fnPelvoliaFitEllipse(int n, const double* taPoint, int iCalcMode, double dRobustCoef, double* tpEllipse)
 {
-	VectorXd par, c, radii;
+	VectorXd c, radii;
 	MatrixXd axes;
-	int rc = fnRun(n, taPoint, 2, 5, iCalcMode, dRobustCoef, fnFitEllipse, fnResQuadric, par);
-	if (rc != FUNC_OK)
+	int rc = fnFitAxes(n, taPoint, 2, 5, iCalcMode, dRobustCoef, fnFitEllipse, FUNC_FAILED_ELLIPSE, c, radii, axes);
+	if (rc == FUNC_OK)
 	{
-		return rc;
+		double out[5] = { c(0), c(1), radii(0), radii(1), fnAxisAngle(std::atan2(axes(1, 0), axes(0, 0))) };
+		std::copy(out, out + 5, tpEllipse);
 	}
-	if (!fnAxes(fnQuadric(par), c, radii, axes))
-	{
-		return FUNC_FAILED_ELLIPSE;
-	}
-	double out[5] = { c(0), c(1), radii(0), radii(1), fnAxisAngle(std::atan2(axes(1, 0), axes(0, 0))) };
-	std::copy(out, out + 5, tpEllipse);
-	return FUNC_OK;
+	return rc;
 }
 
 extern "C" int fnPelvoliaFitEllipseC(int n, const double* taPoint, int iCalcMode, double dRobustCoef, double* daCoef)
@@ -529,16 +533,12 @@ extern "C" int fnPelvoliaFitPlane(int n, const double* taPoint, int iCalcMode, d
 
 extern "C" int fnPelvoliaFitEllipsoid(int n, const double* taPoint, int iCalcMode, double dRobustCoef, double* tpEllipsoid)
 {
-	VectorXd par, c, radii;
+	VectorXd c, radii;
 	MatrixXd axes;
-	int rc = fnRun(n, taPoint, 3, 9, iCalcMode, dRobustCoef, fnFitQuadric, fnResQuadric, par);
+	int rc = fnFitAxes(n, taPoint, 3, 9, iCalcMode, dRobustCoef, fnFitQuadric, FUNC_FAILED_ELLIPSOID, c, radii, axes);
 	if (rc != FUNC_OK)
 	{
 		return rc;
-	}
-	if (!fnAxes(fnQuadric(par), c, radii, axes))
-	{
-		return FUNC_FAILED_ELLIPSOID;
 	}
 	Eigen::Vector3d lng = axes.col(0), mid = axes.col(1);
 	if (lng(0) < 0 || (lng(0) == 0 && lng(1) < 0))
