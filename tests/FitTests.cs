@@ -115,7 +115,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void ConicsFitsAHyperbolaThatEllipseRefuses()
+		public void ConicsIsNotHeldToAnEllipse()
 		{
 			// x y = 1 through 6 points: the conic b = -f, everything else 0.
 			PelvoliaOcsDXY[] pts = new[] { 1.0, 2, 4, -1, -2, -4 }.Select(x => new PelvoliaOcsDXY { dX = x, dY = 1 / x }).ToArray();

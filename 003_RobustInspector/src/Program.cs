@@ -11,6 +11,9 @@ namespace RobustInspector
 		[STAThread]
 		static void Main()
 		{
+			Application.EnableVisualStyles();
+			Application.SetCompatibleTextRenderingDefault(false);
+
 			//ライセンスの読み込み
 			ClsLicense cLicense = new ClsLicense();
 			clsLoadSave_SecretData cLoadSave = new clsLoadSave_SecretData();
@@ -24,8 +27,6 @@ namespace RobustInspector
 				return;
 			}
 
-			Application.EnableVisualStyles();
-			Application.SetCompatibleTextRenderingDefault(false);
 			Application.Run(new FrmMain());
 		}
 	}
