@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using CyroMex;
+using CyroMex.Fit;
 using RobustInspector;
 using RobustInspector.Properties;
 using Xunit;
@@ -13,14 +15,40 @@ namespace Tests
 	{
 		static readonly string[] Buttons = { "btn2D_Ave", "btn2D_Line", "btn2D_Circle", "btn2D_Ellipse" };
 
-		// "x\ty" lines of n points of the ellipse at (cx, cy), semi-axes a, b, major axis at q rad.
-		static string EllipseText(double cx, double cy, double a, double b, double q, int n)
+		// n points of the ellipse at (cx, cy), semi-axes a, b, major axis at q rad, then more points.
+		static PelvoliaOcsDXY[] EllipsePoints(double cx, double cy, double a, double b, double q, int n, params double[] more)
 		{
-			return string.Join("\r\n", Enumerable.Range(0, n).Select(i =>
+			return Xy(Enumerable.Range(0, n).SelectMany(i =>
 			{
 				double t = 2 * Math.PI * i / n, x = a * Math.Cos(t), y = b * Math.Sin(t);
-				return (cx + x * Math.Cos(q) - y * Math.Sin(q)).ToString("R") + "\t" + (cy + x * Math.Sin(q) + y * Math.Cos(q)).ToString("R");
-			}));
+				return new[] { cx + x * Math.Cos(q) - y * Math.Sin(q), cy + x * Math.Sin(q) + y * Math.Cos(q) };
+			}).Concat(more).ToArray());
+		}
+
+		static PelvoliaOcsDXY[] Xy(double[] v)
+		{
+			return Enumerable.Range(0, v.Length / 2).Select(i => new PelvoliaOcsDXY { dX = v[2 * i], dY = v[2 * i + 1] }).ToArray();
+		}
+
+		static string Text(PelvoliaOcsDXY[] points)
+		{
+			return string.Join("\r\n", points.Select(p => p.dX.ToString("R") + "\t" + p.dY.ToString("R")));
+		}
+
+		// What the dialog's least-squares list must show for these points.
+		static double[] LeastSquares(int type, PelvoliaOcsDXY[] p)
+		{
+			PelvoliaOcsDXY m = new PelvoliaOcsDXY();
+			PelvoliaOcsDABC l = new PelvoliaOcsDABC();
+			PelvoliaOcsDXYR c = new PelvoliaOcsDXYR();
+			PelvoliaOcsDXYLSQ e = new PelvoliaOcsDXYLSQ();
+			switch (type)
+			{
+				case 0: pelvoliaFit.Mean2dim(p.Length, p, 0, 2.7, ref m); return new[] { m.dX, m.dY };
+				case 1: pelvoliaFit.Line(p.Length, p, 0, 2.7, ref l); return new[] { l.dA, l.dB, l.dC };
+				case 2: pelvoliaFit.Circle(p.Length, p, 0, 2.7, ref c); return new[] { c.dX, c.dY, c.dR };
+				default: pelvoliaFit.Ellipse(p.Length, p, 0, 2.7, ref e); return new[] { e.dXo, e.dYo, e.dL, e.dS, e.dQ * 180 / Math.PI };
+			}
 		}
 
 		static void Paste(FrmRobust2D_Ave dlg, string text)
@@ -58,18 +86,18 @@ namespace Tests
 		// Points of each shape with one outlier that drags least squares; the robust fit is the shape.
 		public static IEnumerable<object[]> Shapes()
 		{
-			yield return new object[] { 0, EllipseText(10, 20, 1, 1, 0, 8) + "\r\n40\t60", new[] { 10.0, 20 } };
-			yield return new object[] { 1, "0\t1\r\n1\t3\r\n2\t5\r\n3\t7\r\n4\t9\r\n2\t-10", new[] { -2 / Math.Sqrt(5), 1 / Math.Sqrt(5), -1 / Math.Sqrt(5) } };
-			yield return new object[] { 2, EllipseText(3, -2, 5, 5, 0, 12) + "\r\n12\t6", new[] { 3.0, -2, 5 } };
-			yield return new object[] { 3, EllipseText(100, 50, 40, 20, Math.PI / 6, 16) + "\r\n150\t40", new[] { 100.0, 50, 40, 20, 30 } };
+			yield return new object[] { 0, EllipsePoints(10, 20, 1, 1, 0, 8, 40, 60), new[] { 10.0, 20 } };
+			yield return new object[] { 1, Xy(new double[] { 0, 1, 1, 3, 2, 5, 3, 7, 4, 9, 2, -10 }), new[] { -2 / Math.Sqrt(5), 1 / Math.Sqrt(5), -1 / Math.Sqrt(5) } };
+			yield return new object[] { 2, EllipsePoints(3, -2, 5, 5, 0, 12, 12, 6), new[] { 3.0, -2, 5 } };
+			yield return new object[] { 3, EllipsePoints(100, 50, 40, 20, Math.PI / 6, 16, 150, 40), new[] { 100.0, 50, 40, 20, 30 } };
 		}
 
 		[Theory, MemberData(nameof(Shapes))]
-		public void CalcShowsBothFitsOfThePastedPoints(int type, string points, double[] robust)
+		public void CalcShowsBothFitsOfThePastedPoints(int type, PelvoliaOcsDXY[] points, double[] robust)
 		{
 			Ui.WithMain(main => Ui.WithDialog(main, Buttons[type], dlg =>
 			{
-				Paste(dlg, points);
+				Paste(dlg, Text(points));
 				Ui.Click(dlg, "btnCalc");
 
 				Assert.Equal("正常終了", Ui.Get<TextBox>(dlg, "txtRtnCode0").Text);
@@ -77,7 +105,7 @@ namespace Tests
 				string[] ls = Numbers(Ui.Get<ListBox>(dlg, "listBoxAns0"));
 				string[] rb = Numbers(Ui.Get<ListBox>(dlg, "listBoxAns1"));
 				Assert.Equal(robust.Select(ClsCommon.fnGetStringFormat), rb);
-				Assert.Equal(robust.Length, ls.Length);
+				Assert.Equal(LeastSquares(type, points).Select(ClsCommon.fnGetStringFormat), ls);
 				Assert.NotEqual(rb, ls);
 
 				Bitmap bmp = (Bitmap)Ui.Get<PictureBox>(dlg, "pictureBox1").Image;
@@ -85,7 +113,7 @@ namespace Tests
 				Assert.True(HasColor(bmp, all, Color.Yellow));
 				Assert.True(HasColor(bmp, all, Color.Red));
 				List<Rectangle> markers = Ui.Get<List<Rectangle>>(dlg, "m_DataList");
-				Assert.Equal(points.Split('\n').Length, markers.Count);
+				Assert.Equal(points.Length, markers.Count);
 				Assert.True(HasColor(bmp, markers[0], Color.White));
 			}));
 		}
@@ -203,7 +231,7 @@ namespace Tests
 				Ui.WithMain(main => Ui.WithDialog(main, "btn2D_Ellipse", dlg =>
 				{
 					// The second point is the highest, the tenth the lowest.
-					Paste(dlg, EllipseText(0, 0, 40, 20, Math.PI / 3, 16));
+					Paste(dlg, Text(EllipsePoints(0, 0, 40, 20, Math.PI / 3, 16)));
 					foreach (int coordinate in new[] { 0, 1 })
 					{
 						Settings.Default["CoodinateType"] = coordinate;
