@@ -47,17 +47,15 @@ static VectorXd fnWeightedMean(const MatrixXd& P, const VectorXd& w)
 	return (P.transpose() * w) / w.sum();
 }
 
-// Weighted scatter matrix about the weighted mean c.
-static MatrixXd fnScatter(const MatrixXd& P, const VectorXd& w, const VectorXd& c)
+// The weighted mean c and the axes (columns, by ascending spread) of the weighted scatter about
+// it; false when the k-th largest spread is none.
+static bool fnPrincipal(const MatrixXd& P, const VectorXd& w, int k, VectorXd& c, MatrixXd& axes)
 {
+	c = fnWeightedMean(P, w);
 	MatrixXd D = P.rowwise() - c.transpose();
-	return D.transpose() * w.asDiagonal() * D;
-}
-
-// True when the k-th largest eigenvalue of a scatter (eigenvalues ascending) shows no spread.
-static bool fnFlat(const VectorXd& eig, int k, const VectorXd& c, double wsum)
-{
-	return eig(eig.size() - k) <= 1e-20 * (1.0 + c.squaredNorm()) * wsum;
+	Eigen::SelfAdjointEigenSolver<MatrixXd> es(D.transpose() * w.asDiagonal() * D);
+	axes = es.eigenvectors();
+	return es.eigenvalues()(P.cols() - k) > 1e-20 * (1.0 + c.squaredNorm()) * w.sum();
 }
 
 static double fnMedian(const VectorXd& r)
@@ -148,13 +146,13 @@ static VectorXd fnResMean(const MatrixXd& P, const VectorXd& par)
 // 2D line A x + B y + C = 0, (A, B) the unit normal: the scatter's least direction.
 static int fnFitLine(const MatrixXd& P, const VectorXd& w, VectorXd& par)
 {
-	VectorXd c = fnWeightedMean(P, w);
-	Eigen::SelfAdjointEigenSolver<MatrixXd> es(fnScatter(P, w, c));
-	if (fnFlat(es.eigenvalues(), 1, c, w.sum()))
+	VectorXd c;
+	MatrixXd axes;
+	if (!fnPrincipal(P, w, 1, c, axes))
 	{
 		return FUNC_CANNOT_CALC;
 	}
-	VectorXd nrm = es.eigenvectors().col(0);
+	VectorXd nrm = axes.col(0);
 	if (nrm(1) < 0 || (nrm(1) == 0 && nrm(0) < 0))
 	{
 		nrm = -nrm;
@@ -483,14 +481,14 @@ extern "C" int fnPelvoliaFitMean3dim(int n, const double* taPoint, int iCalcMode
 // 3D line: a point on it (the weighted centroid) and the unit direction of greatest spread.
 static int fnFitLine3d(const MatrixXd& P, const VectorXd& w, VectorXd& par)
 {
-	VectorXd c = fnWeightedMean(P, w);
-	Eigen::SelfAdjointEigenSolver<MatrixXd> es(fnScatter(P, w, c));
-	if (fnFlat(es.eigenvalues(), 1, c, w.sum()))
+	VectorXd c;
+	MatrixXd axes;
+	if (!fnPrincipal(P, w, 1, c, axes))
 	{
 		return FUNC_CANNOT_CALC;
 	}
 	par.resize(6);
-	par << c, es.eigenvectors().col(2);
+	par << c, axes.col(2);
 	return FUNC_OK;
 }
 
@@ -509,13 +507,13 @@ extern "C" int fnPelvoliaFitLineIn3d(int n, const double* taPoint, int iCalcMode
 // Plane a x + b y + c z + d = 0 with (a, b, c) the unit normal: the scatter's least direction.
 static int fnFitPlane(const MatrixXd& P, const VectorXd& w, VectorXd& par)
 {
-	VectorXd c = fnWeightedMean(P, w);
-	Eigen::SelfAdjointEigenSolver<MatrixXd> es(fnScatter(P, w, c));
-	if (fnFlat(es.eigenvalues(), 2, c, w.sum()))
+	VectorXd c;
+	MatrixXd axes;
+	if (!fnPrincipal(P, w, 2, c, axes))
 	{
 		return FUNC_CANNOT_CALC;
 	}
-	VectorXd nrm = es.eigenvectors().col(0);
+	VectorXd nrm = axes.col(0);
 	par.resize(4);
 	par << nrm, -nrm.dot(c);
 	return FUNC_OK;
