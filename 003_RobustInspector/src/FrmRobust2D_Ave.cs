@@ -596,6 +596,7 @@ namespace RobustInspector
 
 			g.Dispose();
 
+			pictureBox1.Image?.Dispose();
 			pictureBox1.Image = bmp;
 		}
 
