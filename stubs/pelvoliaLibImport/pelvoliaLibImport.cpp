@@ -1,5 +1,5 @@
 // Stand-in for the native fitting library pelvoliaLibImport.dll, which is not available here.
-// It implements the 11 entry points that 001_CyroMexFit/src/pelvoliaFit.cs declares, built into
+// It implements the 11 entry points that CyroMexFit/src/pelvoliaFit.cs declares, built into
 // libpelvoliaLibImport.so (Mono maps the DllImport name to it). Every result is computed from the
 // given points with Eigen. The structs of CyroMex.cs are plain sequential doubles, so points and
 // results are read and written here as double arrays in field order.
