@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using CyroMex;
 
 namespace RobustInspector
 {
@@ -11,29 +12,29 @@ namespace RobustInspector
 
             switch (nCode)
             {
-                case 0: sCode = "正常終了"; break;
-                case -1: sCode = "ワークメモリ不足"; break;
-                case -2: sCode = "引数が不適当"; break;
-                case -100: sCode = "計算不可"; break;
-                case -110: sCode = "行列式がゼロ"; break;
-                case -111: sCode = "固有値・固有ベクトル計算失敗"; break;
-                case -112: sCode = "特異値分解計算失敗"; break;
-                case -113: sCode = "コレスキー分解計算失敗"; break;
-                case -130: sCode = "ロバスト推定失敗"; break;
-                case -131: sCode = "楕円にならなかった"; break;
-                case -132: sCode = "楕円体にならなかった"; break;
-                case -133: sCode = "錐面にならなかった"; break;
+                case (int)PelvoliaLibErrCode.FUNC_OK: sCode = "正常終了"; break;
+                case (int)PelvoliaLibErrCode.FUNC_NOT_ENOUGH_MEM: sCode = "ワークメモリ不足"; break;
+                case (int)PelvoliaLibErrCode.FUNC_ILLEGAL_ARGUMENT: sCode = "引数が不適当"; break;
+                case (int)PelvoliaLibErrCode.FUNC_CANNOT_CALC: sCode = "計算不可"; break;
+                case (int)PelvoliaLibErrCode.FUNC_DET_EQ_ZERO: sCode = "行列式がゼロ"; break;
+                case (int)PelvoliaLibErrCode.FUNC_FAILED_EIGEN: sCode = "固有値・固有ベクトル計算失敗"; break;
+                case (int)PelvoliaLibErrCode.FUNC_FAILED_SVD: sCode = "特異値分解計算失敗"; break;
+                case (int)PelvoliaLibErrCode.FUNC_FAILED_CHOLESKY: sCode = "コレスキー分解計算失敗"; break;
+                case (int)PelvoliaLibErrCode.FUNC_FAILED_ROBUST: sCode = "ロバスト推定失敗"; break;
+                case (int)PelvoliaLibErrCode.FUNC_FAILED_ELLIPSE: sCode = "楕円にならなかった"; break;
+                case (int)PelvoliaLibErrCode.FUNC_FAILED_ELLIPSOID: sCode = "楕円体にならなかった"; break;
+                case (int)PelvoliaLibErrCode.FUNC_FAILED_CONE: sCode = "錐面にならなかった"; break;
 
-                case -150:
+                case (int)PelvoliaLibErrCode.FUNC_FAILED_HOMOGRAPHY:
                     sCode = "FUNC_FAILED_HOMOGRAPHY"; break;
-                case -151:
+                case (int)PelvoliaLibErrCode.FUNC_FAILED_CAM_PRM:
                     sCode = "FUNC_FAILED_CAM_PRM"; break;
-                case -152:
+                case (int)PelvoliaLibErrCode.FUNC_FAILED_BUNDLE_ADJ:
                     sCode = "FUNC_FAILED_BUNDLE_ADJ"; break;
-                case -153:
+                case (int)PelvoliaLibErrCode.FUNC_FAILED_UNDISTORT:
                     sCode = "FUNC_FAILED_UNDISTORT"; break;
 
-                case -999: sCode = "使用不可"; break;
+                case (int)PelvoliaLibErrCode.FUNC_CANNOT_USE: sCode = "使用不可"; break;
                 default:
                     sCode = "ERROR";
                     break;

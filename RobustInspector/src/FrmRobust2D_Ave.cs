@@ -548,44 +548,44 @@ namespace RobustInspector
 			switch (m_n2dType)
 			{
 				case 0:
-					if (m_nErrCode0 == 0)
+					if (m_nErrCode0 == (int)PelvoliaLibErrCode.FUNC_OK)
 					{
 						fnDrawCrossMark(g, Pens.Yellow, m, fScale, Xmin, Ymin, Ymax, m_tpMean0);
 					}
-					if (m_nErrCode1 == 0)
+					if (m_nErrCode1 == (int)PelvoliaLibErrCode.FUNC_OK)
 					{
 						fnDrawCrossMark(g, Pens.Red, m, fScale, Xmin, Ymin, Ymax, m_tpMean1);
 					}
 					break;
 
 				case 1:
-					if (m_nErrCode0 == 0)
+					if (m_nErrCode0 == (int)PelvoliaLibErrCode.FUNC_OK)
 					{
 						fnDrawLine(g, Pens.Yellow, m, fScale, Xmin, Ymin, Xmax, Ymax, m_tpLine0);
 					}
-					if (m_nErrCode1 == 0)
+					if (m_nErrCode1 == (int)PelvoliaLibErrCode.FUNC_OK)
 					{
 						fnDrawLine(g, Pens.Red, m, fScale, Xmin, Ymin, Xmax, Ymax, m_tpLine1);
 					}
 					break;
 
 				case 2:
-					if (m_nErrCode0 == 0)
+					if (m_nErrCode0 == (int)PelvoliaLibErrCode.FUNC_OK)
 					{
 						fnDrawCircle(g, Pens.Yellow, m, fScale, Xmin, Ymin, Xmax, Ymax, m_tpCircle0);
 					}
-					if (m_nErrCode1 == 0)
+					if (m_nErrCode1 == (int)PelvoliaLibErrCode.FUNC_OK)
 					{
 						fnDrawCircle(g, Pens.Red, m, fScale, Xmin, Ymin, Xmax, Ymax, m_tpCircle1);
 					}
 					break;
 
 				case 3:
-					if (m_nErrCode0 == 0)
+					if (m_nErrCode0 == (int)PelvoliaLibErrCode.FUNC_OK)
 					{
 						fnDrawEllipse(g, Pens.Yellow, m, fScale, Xmin, Ymin, Xmax, Ymax, m_tpEllipse0);
 					}
-					if (m_nErrCode1 == 0)
+					if (m_nErrCode1 == (int)PelvoliaLibErrCode.FUNC_OK)
 					{
 						fnDrawEllipse(g, Pens.Red, m, fScale, Xmin, Ymin, Xmax, Ymax, m_tpEllipse1);
 					}
