@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
@@ -150,11 +149,11 @@ namespace RobustInspector
 					{
 						string[] d = new string[] { "\t", "\r", "\n", "," };
 						string[] strVal = me.Split(d, StringSplitOptions.RemoveEmptyEntries);
-						if (2 <= Enumerable.Count(strVal))
+						if (2 <= strVal.Length)
 						{
 							if ("True" == strVal[0] || "False" == strVal[0])
 							{
-								if (3 <= Enumerable.Count(strVal))
+								if (3 <= strVal.Length)
 								{
 									dataGridView1.Rows.Add(strVal[0], strVal[1], strVal[2]);
 								}
@@ -238,10 +237,10 @@ namespace RobustInspector
 			double dData;
 
 			//入力されたテキストがdoubleに変換できるか調べる 
-			bool bErr = double.TryParse(e.FormattedValue.ToString(), out dData);
+			bool bOk = double.TryParse(e.FormattedValue.ToString(), out dData);
 
 			if (e.FormattedValue.ToString() == "" ||
-				!bErr)
+				!bOk)
 			{
 				//不正な値の場合はキャンセルする
 				e.Cancel = true;
@@ -633,16 +632,16 @@ namespace RobustInspector
 		{
 			float fScale;
 
-			double fScaleX, fScaleY;
+			double dScaleX, dScaleY;
 
 			// Same scale on both axes so circles stay round; the smaller one wins. Example: 500 px
 			// box, margin 10, X range 4 and Y range 2 give 479/4 = 119.75 and 479/2 = 239.5, so
 			// 119.75 is used. Equal min and max give a zero divisor, and the scale becomes
 			// infinite.
-			fScaleX = (W - 1 - 2 * m) / Math.Abs(Xmax - Xmin);
-			fScaleY = (H - 1 - 2 * m) / Math.Abs(Ymax - Ymin);
+			dScaleX = (W - 1 - 2 * m) / Math.Abs(Xmax - Xmin);
+			dScaleY = (H - 1 - 2 * m) / Math.Abs(Ymax - Ymin);
 
-			fScale = (float)Math.Min(fScaleX, fScaleY);
+			fScale = (float)Math.Min(dScaleX, dScaleY);
 
 			return fScale;
 		}
@@ -741,7 +740,7 @@ namespace RobustInspector
 		private void pictureBox1_MouseMove(object sender, MouseEventArgs e)
 		{
 			// データがない場合は何もしない
-			if (m_nMinDataCount > Enumerable.Count(m_DataList))
+			if (m_nMinDataCount > m_DataList.Count)
 			{
 				return;
 			}
@@ -753,7 +752,7 @@ namespace RobustInspector
 			bool bFound = false;
 
 			//マウス座標がマーカーの上に乗ったか
-			for (i = 0; i < Enumerable.Count(m_DataList); i++)
+			for (i = 0; i < m_DataList.Count; i++)
 			{
 				if (m_DataList[i].Contains(e.Location))
 				{
