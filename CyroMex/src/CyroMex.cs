@@ -107,9 +107,9 @@ namespace CyroMex
                      // but a stride of 12.
                      int nPos = y * BmpData.Stride + (x * nOffset);
                      // Pixel memory is ordered B, G, R, so red sits at +2 and blue at +0.
-                     dTmpR = pPixel[nPos + 2] * (double)0.298912;
-                     dTmpG = pPixel[nPos + 1] * (double)0.586611;
-                     dTmpB = pPixel[nPos] * (double)0.114478;
+                     dTmpR = pPixel[nPos + 2] * 0.298912;
+                     dTmpG = pPixel[nPos + 1] * 0.586611;
+                     dTmpB = pPixel[nPos] * 0.114478;
                      // The weights sum to 1.000001, so white 255,255,255 gives 255.0003 and
                      // truncates to 255; the sum stays below 256, so the cast cannot wrap.
                      pPixel1[y * OutBmpData.Stride + x] = (byte)(dTmpR + dTmpG + dTmpB);
@@ -133,9 +133,9 @@ namespace CyroMex
                   for (int x = 0; x < width; ++x)
                   {
                      int nPos = y * BmpData.Stride + (x * nOffset);
-                     dTmpR = pPixel[nPos + 2] * (double)0.298912;
-                     dTmpG = pPixel[nPos + 1] * (double)0.586611;
-                     dTmpB = pPixel[nPos] * (double)0.114478;
+                     dTmpR = pPixel[nPos + 2] * 0.298912;
+                     dTmpG = pPixel[nPos + 1] * 0.586611;
+                     dTmpB = pPixel[nPos] * 0.114478;
                      pPixel1[y * OutBmpData.Stride + x] = (byte)(dTmpR + dTmpG + dTmpB);
                   }
                }
@@ -179,8 +179,7 @@ namespace CyroMex
             {
                // Entry i becomes gray i, so each output byte reads as its own brightness; an 8bpp
                // palette has 256 entries, matching the byte range.
-               Color color = Color.FromArgb(i, i, i);
-               palette.Entries[i] = color;
+               palette.Entries[i] = Color.FromArgb(i, i, i);
             }
             OutImage.Palette = palette;
 
